@@ -136,6 +136,8 @@ namespace VELRALIX
         }
     }
 
+    public delegate void RoundTripAvailableHandler(object sender, int index, int roundTrip);
+
     public static class ServersRoundTrip
     {
         public static event RoundTripAvailableHandler OnRoundTrip;
