@@ -154,21 +154,23 @@ namespace VELRALIX
                     // position rather than the loop's final value.
                     tasks[i] = Task.Run(() =>
                     {
-                        Ping pingSender = new Ping();
-                        string data = "aaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaa";
-                        byte[] buffer = Encoding.ASCII.GetBytes(data);
-
-                        int timeout = 10000;
-                        PingOptions options = new PingOptions(64, true);
-                        // Send throws for an unresolvable host; that fault surfaces through
-                        // WaitAll as an AggregateException and ends ComplexPing.
-                        PingReply reply = pingSender.Send(server, timeout, buffer, options);
-                        if (reply.Status == System.Net.NetworkInformation.IPStatus.Success)
+                        using (Ping pingSender = new Ping())
                         {
-                            // Raised on a pool thread, and only for successful replies, so
-                            // handlers must marshal to the UI thread and get no event for failed
-                            // servers.
-                            OnRoundTrip?.Invoke(null, idx, (int)reply.RoundtripTime);
+                            string data = "aaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaa";
+                            byte[] buffer = Encoding.ASCII.GetBytes(data);
+
+                            int timeout = 10000;
+                            PingOptions options = new PingOptions(64, true);
+                            // Send throws for an unresolvable host; that fault surfaces through
+                            // WaitAll as an AggregateException and ends ComplexPing.
+                            PingReply reply = pingSender.Send(server, timeout, buffer, options);
+                            if (reply.Status == System.Net.NetworkInformation.IPStatus.Success)
+                            {
+                                // Raised on a pool thread, and only for successful replies, so
+                                // handlers must marshal to the UI thread and get no event for failed
+                                // servers.
+                                OnRoundTrip?.Invoke(null, idx, (int)reply.RoundtripTime);
+                            }
                         }
                     });
                 }
