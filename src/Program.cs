@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -141,7 +142,7 @@ namespace VELRALIX
     public static class ServersRoundTrip
     {
         public static event RoundTripAvailableHandler OnRoundTrip;
-        public static async Task ComplexPing(System.Collections.Generic.List<string> serverList)
+        public static async Task ComplexPing(List<string> serverList)
         {
             await Task.Factory.StartNew(() =>
             {
@@ -164,7 +165,7 @@ namespace VELRALIX
                             // Send throws for an unresolvable host; that fault surfaces through
                             // WaitAll as an AggregateException and ends ComplexPing.
                             PingReply reply = pingSender.Send(server, timeout, buffer, options);
-                            if (reply.Status == System.Net.NetworkInformation.IPStatus.Success)
+                            if (reply.Status == IPStatus.Success)
                             {
                                 // Raised on a pool thread, and only for successful replies, so
                                 // handlers must marshal to the UI thread and get no event for failed
