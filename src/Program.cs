@@ -69,7 +69,7 @@ namespace VELRALIX
                     {
                         process.Kill();
                     }
-                    catch (Exception e)
+                    catch (Exception)
                     {
                     }
                 }
@@ -88,7 +88,7 @@ namespace VELRALIX
                     {
                         process.Kill();
                     }
-                    catch (Exception e)
+                    catch (Exception)
                     {
                     }
                 }
@@ -119,7 +119,7 @@ namespace VELRALIX
                     {
                         process.Kill();
                     }
-                    catch (Exception e)
+                    catch (Exception)
                     {
                     }
                 }
